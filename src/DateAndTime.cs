@@ -77,9 +77,6 @@ public class DateAndTime : MonoBehaviour
         monthCheckBox.onStateChange += MonthCheckBox;
 
         SetCurrentTime(null);
-        // daysInMonth depends on the month and year that SetCurrentTime has just set, so it must
-        // run after it.
-        DaysInMonth();
 
 
     }
@@ -92,6 +89,9 @@ public class DateAndTime : MonoBehaviour
 
     void OnEnable()
     {
+        // The date picker's Set changes the fields while this is disabled, so the month length is
+        // refreshed here.
+        DaysInMonth();
         GetJulianDate();
     }
 
@@ -355,6 +355,7 @@ public class DateAndTime : MonoBehaviour
         hour = currentDate.Hour;
         month = currentDate.Month;
         year = currentDate.Year;
+        DaysInMonth();
 
         GetJulianDate();
 

@@ -23,10 +23,9 @@ public class Overlay : MonoBehaviour {
 		overlayOn = cb.isChecked;
 		camPositionObj.GetComponentInChildren<PlanetPopUp>().onSelectionChange += CamPosChange;
 		camTargetObj.GetComponentInChildren<PlanetPopUp>().onSelectionChange += CamTargetChange;
-		// The initial value is read from the camera-target popup even though CamPosChange later
-		// updates it from the position popup; currentCamTarget stays null until the first target
-		// change.
-		currentCamSelection = camTargetObj.GetComponentInChildren<PlanetPopUp>().selection;
+		// Both start from their popups' selections, as CamPosChange and CamTargetChange keep them.
+		currentCamSelection = camPositionObj.GetComponentInChildren<PlanetPopUp>().selection;
+		currentCamTarget = camTargetObj.GetComponentInChildren<PlanetPopUp>().selection;
 	}
 	
 	// Update is called once per frame
