@@ -241,7 +241,7 @@ namespace UnityEngine
 		public static int GetInt(string key) { return ints.TryGetValue(key, out int v) ? v : 0; }
 		public static void SetInt(string key, int value) { ints[key] = value; }
 		public static bool HasKey(string key) { return ints.ContainsKey(key); }
-		public static void DeleteAll() { ints.Clear(); }
+		internal static void DeleteAll() { ints.Clear(); }
 	}
 
 	/// <summary>The host's part of the engine: the scene's objects and the frame step.</summary>
