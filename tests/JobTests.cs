@@ -17,6 +17,14 @@ public class JobTests
 	static bool Enabled(string name) { return Get<Collider>(name).enabled; }
 	static Vector3 At(string name) { return Find(name).transform.position; }
 
+	/// <summary>An open panel hides the main UI and freezes time; closed, both come back.</summary>
+	static void AssertPanel(string panel, bool open)
+	{
+		Assert.Equal(open, Active(panel));
+		Assert.Equal(!open, Active("UI"));
+		Assert.Equal(open ? 0 : 1, Time.timeScale);
+	}
+
 	/// <summary>Sets the date through the date picker, as a user would.</summary>
 	static void SetDate(int y, int m, int d, int h = 0, int min = 0)
 	{
@@ -174,8 +182,7 @@ public class JobTests
 	{
 		Vector3 before = At("Earth");
 		Do("click EditTime");
-		Assert.False(Active("UI"));
-		Assert.Equal(0, Time.timeScale);
+		AssertPanel("DatePicker", true);
 		DateTime now = DateTime.Now;
 		Assert.Equal(now.Year.ToString(), Get<UIPopupList>("Year1").selection + Get<UIPopupList>("Year2").selection
 			+ Get<UIPopupList>("Year3").selection + Get<UIPopupList>("Year4").selection);
@@ -188,9 +195,7 @@ public class JobTests
 		Do("pick Month " + (now.Month % 12 + 1), "pick Day 2", "pick Hour 3", "pick Minute 4", "click SetDate");
 		Assert.Equal("3:4  " + (now.Month % 12 + 1) + "/2/" + now.Year, Label);
 		Assert.NotEqual(before, At("Earth"));
-		Assert.True(Active("UI"));
-		Assert.False(Active("DatePicker"));
-		Assert.Equal(1, Time.timeScale);
+		AssertPanel("DatePicker", false);
 	}
 
 	[Fact]
@@ -211,18 +216,14 @@ public class JobTests
 	public void StoreMenuPausesEverythingAndTheBillingStandInAnswersUnpaid()
 	{
 		Do("click MenuButton");
-		Assert.True(Active("MenuPanel"));
-		Assert.False(Active("UI"));
-		Assert.Equal(0, Time.timeScale);
+		AssertPanel("MenuPanel", true);
 		Assert.True(PenguinAdManager.bannerPaused);
 		Do("click RemoveAds", "click BuySkins", "click RestorePurchases", "click MoreApps", "click Contact");
 		Assert.True(Active("RemoveAds"));
 		Assert.True(Active("RemoveAdsPrice"));
 		Assert.Equal("$0.99", Get<UILabel>("SkinsPrice").text);
 		Do("click ExitMenu");
-		Assert.False(Active("MenuPanel"));
-		Assert.True(Active("UI"));
-		Assert.Equal(1, Time.timeScale);
+		AssertPanel("MenuPanel", false);
 		Assert.False(PenguinAdManager.bannerPaused);
 		PlayerPrefs.SetInt("removeads", 1);
 		PlayerPrefs.SetInt("EarthSkins", 1);
@@ -236,13 +237,9 @@ public class JobTests
 	public void PlainMenuPausesAndExitResumes()
 	{
 		Do("click PlainMenuButton");
-		Assert.True(Active("PlainMenuPanel"));
-		Assert.False(Active("UI"));
-		Assert.Equal(0, Time.timeScale);
+		AssertPanel("PlainMenuPanel", true);
 		Do("click ExitPlainMenu");
-		Assert.False(Active("PlainMenuPanel"));
-		Assert.True(Active("UI"));
-		Assert.Equal(1, Time.timeScale);
+		AssertPanel("PlainMenuPanel", false);
 	}
 
 	[Fact]
