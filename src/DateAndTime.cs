@@ -312,8 +312,10 @@ public class DateAndTime : MonoBehaviour
             month = 1;
             year++;
         }
-        // Refreshes the month length before IncrementDays next compares the day against it.
+        // Refreshes the month length before IncrementDays next compares the day against it, and
+        // pulls a day past the end back, e.g. 31 January steps to 28 February.
         DaysInMonth();
+        if (day > daysInMonth) { day = daysInMonth; }
         GetJulianDate();
     }
 

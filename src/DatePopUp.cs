@@ -63,7 +63,7 @@ public class DatePopUp : MonoBehaviour {
 
 		//year 1s
 		y4PopupList = y4DropDownObj.GetComponentInChildren<UIPopupList>();
-		y4PopupList.onSelectionChange += Year4Change;
+		y4PopupList.onSelectionChange = Year4Change;
 		string[] items = new string[10];
 		for(int i = 0; i < items.Length ; i++){
 			items[i] = i.ToString();
@@ -77,7 +77,7 @@ public class DatePopUp : MonoBehaviour {
 		
 		//year 10s
 		y3PopupList = y3DropDownObj.GetComponentInChildren<UIPopupList>();
-		y3PopupList.onSelectionChange += Year3Change;
+		y3PopupList.onSelectionChange = Year3Change;
 		y3PopupList.items = new List<string>(items);
 		// Tens digit of the year. Example: 2014 gives tempy 2000, then 14/10 = 1.
 		tempy = (int)(Mathf.Floor(year/100) * 100);
@@ -86,7 +86,7 @@ public class DatePopUp : MonoBehaviour {
 		
 		//year 100s
 		y2PopupList = y2DropDownObj.GetComponentInChildren<UIPopupList>();
-		y2PopupList.onSelectionChange += Year2Change;
+		y2PopupList.onSelectionChange = Year2Change;
 		y2PopupList.items = new List<string>(items);
 		tempy = (int)(Mathf.Floor(year/1000) * 1000);
 		y2 = (year - tempy)/100;
@@ -94,7 +94,7 @@ public class DatePopUp : MonoBehaviour {
 		
 		//year 1000s
 		y1PopupList = y1DropDownObj.GetComponentInChildren<UIPopupList>();
-		y1PopupList.onSelectionChange += Year1Change;
+		y1PopupList.onSelectionChange = Year1Change;
 		y1PopupList.items = new List<string>(items);
 		// For years below 10000 tempy is 0, so y1 is simply year/1000, e.g. 2 for 2014.
 		tempy = (int)(Mathf.Floor(year/10000) * 10000);
@@ -104,11 +104,11 @@ public class DatePopUp : MonoBehaviour {
 
 		//day
 		dayPopupList = dayDropDownObj.GetComponentInChildren<UIPopupList>();
-		dayPopupList.onSelectionChange += DayChange;
+		dayPopupList.onSelectionChange = DayChange;
 
 		//month
 		monthPopupList = monthDropDownObj.GetComponentInChildren<UIPopupList>();
-		monthPopupList.onSelectionChange += MonthChange;
+		monthPopupList.onSelectionChange = MonthChange;
 		items = new string[12];
 		for(int i = 0; i < items.Length ; i++){
 			items[i] = (i+1).ToString();
@@ -120,7 +120,7 @@ public class DatePopUp : MonoBehaviour {
 
 		//hour
 		hourPopupList = hourDropDownObj.GetComponentInChildren<UIPopupList>();
-		hourPopupList.onSelectionChange += HourChange;
+		hourPopupList.onSelectionChange = HourChange;
 		items = new string[24];
 		for(int i = 0; i < items.Length ; i++){
 			items[i] = i.ToString();
@@ -130,7 +130,7 @@ public class DatePopUp : MonoBehaviour {
 
 		//minute
 		minutePopupList = minuteDropDownObj.GetComponentInChildren<UIPopupList>();
-		minutePopupList.onSelectionChange += MinuteChange;
+		minutePopupList.onSelectionChange = MinuteChange;
 		items = new string[60];
 		for(int i = 0; i < items.Length ; i++){
 			items[i] = i.ToString();
@@ -153,6 +153,7 @@ public class DatePopUp : MonoBehaviour {
 	/// discards them.
 	/// </summary>
 	void SetButton(GameObject go){
+		MonthChange(month.ToString());
 		dateAndTime.minute = minute;
 		dateAndTime.hour = hour;
 		dateAndTime.day = day;
@@ -226,8 +227,8 @@ public class DatePopUp : MonoBehaviour {
 			break;
 		case 2:
 			daysInMonth = 28;
-			// The leap year test uses the year from the digit lists at this moment, so changing
-			// the year afterwards does not resize February.
+			// The leap year test uses the year from the digit lists at this moment; SetButton runs
+			// it again, so a year changed afterwards still pulls 29 back in a common year.
 			if (dateAndTime.isleapyear(year)){
 				daysInMonth = 29;
 			}

@@ -177,7 +177,7 @@ public class SolarLunarOrbit : MonoBehaviour
         float D;
 
         //plot the phase of moon
-        omega = normalize((JD - 2451550.1f) / 29.530588f);//小数部抽出 ２９．５３０・・・は合計しての月の周期
+        omega = normalize((JD - 2451550.1) / 29.530588f);//小数部抽出 ２９．５３０・・・は合計しての月の周期
         // AG lies in [0, 29.53). The eight phase bins are about 3.69 days wide and shifted by half
         // a bin, so NEW covers both ends.
         AG = omega * 29.53f;//月齢　新月からの日数

@@ -81,6 +81,13 @@ public class JobTests
 		Do("click Now");
 		Assert.EndsWith(now.Month + "/" + now.Day + "/" + now.Year, Label);
 		Assert.Equal(today, At("Earth"));
+		// Now also takes today's month length: days roll over only after its last day.
+		int length = DateTime.DaysInMonth(now.Year, now.Month);
+		SetDate(2023, length == 31 ? 2 : 1, 1);
+		Do("click Now", "click Days");
+		string last = Label;
+		while (Label.Contains(" " + now.Month + "/")) { last = Label; Do("wait 0.5"); }
+		Assert.EndsWith(" " + now.Month + "/" + length + "/" + now.Year, last);
 	}
 
 	[Fact]
@@ -107,6 +114,7 @@ public class JobTests
 			new object[] { "Hours", new[] { 2026, 12, 31, 23, 30 }, "0:30  1/1/2027" },
 			new object[] { "Days", new[] { 2026, 12, 31, 8, 0 }, "8:0  1/1/2027" },
 			new object[] { "Months", new[] { 2026, 12, 15, 8, 0 }, "8:0  1/15/2027" },
+			new object[] { "Months", new[] { 2026, 1, 31, 8, 0 }, "8:0  2/28/2026" },
 			new object[] { "Days", new[] { 2024, 2, 28, 8, 0 }, "8:0  2/29/2024" },
 			new object[] { "Days", new[] { 2023, 2, 28, 8, 0 }, "8:0  3/1/2023" },
 			new object[] { "Days", new[] { 2026, 4, 30, 8, 0 }, "8:0  5/1/2026" } };
