@@ -199,17 +199,17 @@ public class DateAndTime : MonoBehaviour
 
     public bool isleapyear(int y)
     {
-        // Integer division happens before the float cast, so these are plain remainders by 4, 100
-        // and 400.
-        float an = Mathf.Floor(y - 4 * Mathf.Floor((float)(y / 4)));
-        float bn = Mathf.Floor(y - 100 * Mathf.Floor((float)(y / 100)));
-        float cn = Mathf.Floor(y - 400 * Mathf.Floor((float)(y / 400)));
+        // y / 4, y / 100 and y / 400 are integer divisions, so these are plain remainders by 4,
+        // 100 and 400.
+        float n4 = Mathf.Floor(y - 4 * Mathf.Floor(y / 4));
+        float n100 = Mathf.Floor(y - 100 * Mathf.Floor(y / 100));
+        float n400 = Mathf.Floor(y - 400 * Mathf.Floor(y / 400));
 
         // Divisible by 4 is a leap year, except centuries not divisible by 400. For example, 1900
         // is not a leap year and 2000 is.
-        if (an == 0.0)
+        if (n4 == 0.0)
         {
-            if ((bn == 0.0) && (cn != 0))
+            if ((n100 == 0.0) && (n400 != 0))
             {
                 return (false);
             }
@@ -225,23 +225,23 @@ public class DateAndTime : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds the Julian Date from the fields. Example: 2000-01-01 12:00 gives m=1999, y=10,
-    /// A=2451192, t1=306, t2=13, so JD=2451192+306+1+59-13=2451545.0.
+    /// Builds the Julian Date from the fields. Example: 2000-01-01 12:00 gives yearFromMarch=1999,
+    /// monthFromMarch=10, A=2451192, t1=306, t2=13, so JD=2451192+306+1+59-13=2451545.0.
     /// </summary>
     private void GetJulianDate()
     {
-        int m = 0, y = 0;
+        int yearFromMarch = 0, monthFromMarch = 0;
         double A = 0, t1 = 0, t2 = 0;
         JD = 0;
         // (12 - month) / 10 is integer division: 1 for January and February, 0 otherwise. Those
         // two months count as the end of the previous year.
-        m = (year) - Mathf.FloorToInt((float)((12 - month) / 10));
+        yearFromMarch = year - Mathf.FloorToInt((12 - month) / 10);
         // Shifts months so March is 0 and February is 11, putting the leap day last.
-        y = month + 9;
-        if (y >= 12) { y -= 12; }
-        A = Mathf.Floor(365.25f * (m + 4712));
-        t1 = Mathf.Floor(30.600f * y + 0.5f);
-        t2 = Mathf.Floor(Mathf.Floor((m / 100) + 49) * 0.75f) - 38.0f;
+        monthFromMarch = month + 9;
+        if (monthFromMarch >= 12) { monthFromMarch -= 12; }
+        A = Mathf.Floor(365.25f * (yearFromMarch + 4712));
+        t1 = Mathf.Floor(30.600f * monthFromMarch + 0.5f);
+        t2 = Mathf.Floor(Mathf.Floor((yearFromMarch / 100) + 49) * 0.75f) - 38.0f;
 
         JD = A + t1 + day + 59;
         // The t2 century correction applies only to day counts past this threshold.
