@@ -79,7 +79,7 @@ public class SolarLunarOrbit : MonoBehaviour
                 dayOfyear = day + n31 + n28 + n31 + n30+ n31;
                 break;
             case 7:
-                dayOfyear = day + 31 + 28 + 31 + 30 + 31+30;
+                dayOfyear = day + n31 + n28 + n31 + n30 + n31 + n30;
                 break;
             case 8:
                 dayOfyear = day + n31 + n28 + n31 + n30 + n31 + n30+n31;
@@ -118,11 +118,11 @@ public class SolarLunarOrbit : MonoBehaviour
 
     
     //公転位置の計算
-    float getTheta(int day)
+    float getTheta(int dayOfyear)
     {
-        // day * 360 is computed in integers before the division. Day 80 gives -28800 / 365.25 ≈
-        // -78.85 degrees.
-        return -(day * 360) / 365.25f;
+        // dayOfyear * 360 is computed in integers before the division. Day 80 gives -28800 /
+        // 365.25 ≈ -78.85 degrees.
+        return -(dayOfyear * 360) / 365.25f;
     }
 
     
@@ -140,7 +140,7 @@ public class SolarLunarOrbit : MonoBehaviour
         Quaternion q = Quaternion.Euler(0, theta, 0);//θだけ     Δyを回転させる
         // Angle zero points along this object's forward axis. The result is measured from the
         // world origin, not from this object.
-        return q * base.transform.forward.normalized * radius;
+        return q * transform.forward.normalized * radius;
     }
     
 
@@ -297,7 +297,7 @@ public class SolarLunarOrbit : MonoBehaviour
         Quaternion Q_LA = Quaternion.Euler(-(float)LA, 0, 0);//LA（緯度）だけＸ軸回転
 
         
-        Vector3 r_s_1 = base.transform.position - vernalEquinox.transform.position;//春分点から座標原点へのベクトル
+        Vector3 r_s_1 = transform.position - vernalEquinox.transform.position;//春分点から座標原点へのベクトル
 
         
         // Latitude is applied first, then longitude about Y. Only the direction is kept; the
