@@ -68,7 +68,7 @@ public class Overlay : MonoBehaviour {
 		currentCamSelection = selection;
 	}
 
-	void CamTargetChange(string target){
-		currentCamTarget = target;
+	void CamTargetChange(string selection){
+		currentCamTarget = selection;
 	}
 }
